@@ -48,6 +48,8 @@ namespace GARTADOR.Example
                     }
                     break;
                 case "press" when name.Length > 0:
+                    // A frame first, so that a button just shown has started, as it has once drawn.
+                    Engine.RunFrame(FrameTime);
                     var button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == name);
                     if (button == null)
                     {

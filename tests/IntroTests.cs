@@ -28,5 +28,14 @@ namespace GARTADOR.Tests
             Assert.Contains("bird 0.00 0.00", screen);
             Assert.Equal(1f, Level.Transposer.m_YDamping);
         }
+
+        [Fact]
+        public void PressingAButtonThatIsNotShownSaysSoAndPlayGoesOn()
+        {
+            var screen = Run("press Yes");
+            Assert.StartsWith("Yes is not on screen.", screen);
+            Assert.Contains("Menu | bird 0.00 0.00", screen);
+            Assert.StartsWith("Intro", Run("click 0 0"));
+        }
     }
 }
