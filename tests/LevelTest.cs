@@ -1,4 +1,3 @@
-using System.Linq;
 using GARTADOR.Example;
 using UnityEngine;
 using Xunit;
@@ -26,7 +25,12 @@ namespace GARTADOR.Tests
         /// </summary>
         protected string Run(params string[] commands)
         {
-            return commands.Select(_console.Run).Last();
+            var screen = "";
+            foreach (var command in commands)
+            {
+                screen = _console.Run(command);
+            }
+            return screen;
         }
 
         /// <summary>
