@@ -240,7 +240,7 @@ public class CatBehavior : MonoBehaviour
     void OnDeath() {
         var scoreManager = ScoreManager.Instance;
         scoreManager.IncrementCatDeathCount();
-        m_eventBus.CatDeath(scoreManager.DeathCount);
+        m_eventBus.CatDeath(scoreManager.CatDeathCount);
         
         if (m_isFollowing)
         {
