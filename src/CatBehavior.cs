@@ -71,6 +71,9 @@ public class CatBehavior : MonoBehaviour
         transform.position = position;
         m_healthController.Reset();
         m_currentState = CatState.Roaming;
+        // The distance flags belong to the old position; cleared, a following cat first leaves the
+        // follower count and then rejoins it from where it now stands.
+        m_withinFollowRadius = false;
         m_slowRadius = m_stopRadius + 10f;
         m_speed = m_CatStats.MovementSpeed;
         m_randomPoint = ChooseRandomPoint();
