@@ -77,8 +77,6 @@ namespace UnityEngine
 
     public static class Engine
     {
-        internal static readonly List<Object> s_toDestroy = new List<Object>();
-
         /// <summary>
         /// Runs one frame: pending Starts, the physics steps of 0.02 s that fit, Update, then
         /// animators and particle systems.
@@ -106,8 +104,6 @@ namespace UnityEngine
                 particleSystem.Advance(deltaTime);
             }
             Input.EndFrame();
-            s_toDestroy.ForEach(Object.DestroyImmediate);
-            s_toDestroy.Clear();
         }
 
         /// <summary>

@@ -132,9 +132,13 @@ namespace UnityEngine
         /// </summary>
         public static int Range(int minInclusive, int maxExclusive) => s_random.Next(minInclusive, maxExclusive);
 
+        /// <summary>
+        /// Both bounds can come out.
+        /// </summary>
         public static float Range(float minInclusive, float maxInclusive)
         {
-            return minInclusive + (float)s_random.NextDouble() * (maxInclusive - minInclusive);
+            var fraction = s_random.Next(0, int.MaxValue) / (double)(int.MaxValue - 1);
+            return minInclusive + (float)fraction * (maxInclusive - minInclusive);
         }
 
         public static Vector3 insideUnitSphere
