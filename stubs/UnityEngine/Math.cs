@@ -48,7 +48,7 @@ namespace UnityEngine
         /// </summary>
         public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
 
-        public float this[int index] => index == 0 ? x : index == 1 ? y : z;
+        internal float this[int index] => index == 0 ? x : index == 1 ? y : z;
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 
