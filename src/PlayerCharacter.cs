@@ -65,8 +65,9 @@ namespace GARTADOR
         private void DoMove()
         {
             // Direction is taken before the stop check but used only when still moving.
-            var directionToTarget = (_targetLocation - _characterController.transform.position).normalized;
+            var directionToTarget = _targetLocation - _characterController.transform.position;
             directionToTarget.y = 0;
+            directionToTarget = directionToTarget.normalized;
             
             // Stop test ignores height, so a target above or below is still reached.
             if (Utils.DistanceXZ(_characterController.transform.position, _targetLocation) < stopMovingTolerance)

@@ -30,6 +30,12 @@ namespace GARTADOR.Tests
 
             Run("click 60 10", "wait 1");
             AssertNear(6f, 10f, Level.Bird.transform.position, 0.1f);
+
+            // With the pivot above the ground point the bird keeps its full speed to the end.
+            Level.Bird.transform.position = new Vector3(6f, 1f, 10f);
+            Run("click 6 12", "wait 0.48");
+            AssertNear(6f, 12f, Level.Bird.transform.position, 0.1f);
+            Assert.False(animator.GetBool("IsMoving"));
         }
 
         [Fact]
