@@ -201,8 +201,8 @@ public class CatBehavior : MonoBehaviour
 
         //If we use the "rb.position", the cat preappears at the end of every round
         Vector3 directionToTarget = (destination - transform.position).normalized; 
-        Quaternion directionRotationTarget = Quaternion.LookRotation(directionToTarget, Vector3.up);
         directionToTarget.y = 0f;
+        Quaternion directionRotationTarget = Quaternion.LookRotation(directionToTarget, Vector3.up);
         m_rigidbody.MoveRotation(directionRotationTarget);
 
         m_rigidbody.MovePosition(transform.position + directionToTarget * (m_speed * Time.fixedDeltaTime)); 
