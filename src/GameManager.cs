@@ -70,6 +70,7 @@ namespace GARTADOR
                 }
                 // respawn is immediate - immediately switch to gameplay
                 SetState(GameState.Gameplay);
+                return;
             }
             else if (_currentState == GameState.Dialog)
             {
