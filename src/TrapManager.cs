@@ -61,7 +61,7 @@ namespace GARTADOR
 
         private void OnDestroy()
         {
-            GameManager.instance.RespawnController.OnPlayerRespawned -= ResetAllTraps;
+            GameManager.instance.OnStateChanged -= OnGameStateChanged;
         }
     }
 }
