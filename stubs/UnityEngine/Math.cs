@@ -39,8 +39,6 @@ namespace UnityEngine
 
         public static Vector3 up => new Vector3(0f, 1f, 0f);
 
-        public static Vector3 forward => new Vector3(0f, 0f, 1f);
-
         public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 
         /// <summary>
@@ -93,7 +91,7 @@ namespace UnityEngine
         public static Quaternion identity => new Quaternion(0f, 0f, 0f, 1f);
 
         /// <summary>
-        /// The rotation that turns Vector3.forward to forward with its up toward upwards; a zero
+        /// The rotation that turns (0, 0, 1) to forward with its up toward upwards; a zero
         /// forward gives identity, as Unity does.
         /// </summary>
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
@@ -108,13 +106,6 @@ namespace UnityEngine
             var q = Numerics.Quaternion.CreateFromRotationMatrix(new Numerics.Matrix4x4(
                 r.x, r.y, r.z, 0f, u.x, u.y, u.z, 0f, f.x, f.y, f.z, 0f, 0f, 0f, 0f, 1f));
             return new Quaternion(q.X, q.Y, q.Z, q.W);
-        }
-
-        public static Vector3 operator *(Quaternion rotation, Vector3 point)
-        {
-            var v = Numerics.Vector3.Transform(new Numerics.Vector3(point.x, point.y, point.z),
-                new Numerics.Quaternion(rotation.x, rotation.y, rotation.z, rotation.w));
-            return new Vector3(v.X, v.Y, v.Z);
         }
     }
 

@@ -122,7 +122,7 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public Vector3 velocity { get; set; }
+        internal Vector3 velocity { get; set; }
 
         public void MovePosition(Vector3 position)
         {
