@@ -20,7 +20,8 @@ namespace GARTADOR.Tests
             Assert.Contains("Adopted: 2", Run("wait 5"));
             Assert.InRange(Vector3.Distance(cat1.position, Level.Bird.transform.position), 4.8f, 5f);
             Assert.InRange(Vector3.Distance(Level.Cats[1].transform.position, Level.Bird.transform.position), 4.8f, 5f);
-            Assert.InRange(Vector3.Distance(cat3.position, new Vector3(0f, 0f, -45f)), 0.01f, 20f);
+            // Cat 3 roams: up to 20 to its first point, then a few steps toward the one it picks at 5 s.
+            Assert.InRange(Vector3.Distance(cat3.position, new Vector3(0f, 0f, -45f)), 0.01f, 20.5f);
 
             var followers = new List<int>();
             GameManager.instance.EventMessageBus.OnCatAdopted += followers.Add;

@@ -10,7 +10,8 @@ namespace GARTADOR.Tests
         public void TheBirdExplodesOnDeathAndAClickRespawnsItWithCatsAndTraps()
         {
             StartGameplay();
-            Assert.Contains("cats 1 ", Run("click -20 5", "wait 5", "click -25 0", "wait 6"));
+            Run("click -20 5", "wait 5", "click -25 0", "wait 6");
+            Assert.False(Level.Cats[0].gameObject.activeSelf || Level.Cats[1].gameObject.activeSelf);
 
             var screen = Run("click 20 0", "wait 10.5");
             Assert.StartsWith("Death | bird", screen);

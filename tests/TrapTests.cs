@@ -42,10 +42,12 @@ namespace GARTADOR.Tests
         {
             var catDeaths = new List<int>();
             GameManager.instance.EventMessageBus.OnCatDeath += catDeaths.Add;
+            // Cat 3 roams at random and now and then comes near enough to follow; kept out, only cats 1 and 2 walk the bomb.
+            Level.Cats[2].gameObject.SetActive(false);
             StartGameplay();
 
             var screen = Run("click -20 5", "wait 5", "click -25 0", "wait 6");
-            Assert.Contains("cats 1 ", screen);
+            Assert.Contains("cats 0 ", screen);
             Assert.Contains("Adopted: 0", screen);
             Assert.False(Level.BombModel.activeSelf);
             Assert.True(Level.BombParticles.isPlaying);
