@@ -95,7 +95,7 @@ namespace GARTADOR
             
             endScreenController.gameObject.SetActive(true);
             var scoreManager = ScoreManager.Instance;
-            endScreenController.Setup(scoreManager.CatDeathCount, scoreManager.Followercount, scoreManager.TargetCatAdotption);
+            endScreenController.Setup(scoreManager.CatDeathCount, scoreManager.Followercount, scoreManager.TargetCatAdoption);
             endScreenController.OnPlayAgainPressed += OnPlayAgainPressed;
         }
 

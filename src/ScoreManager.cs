@@ -13,7 +13,7 @@ namespace GARTADOR
        
 
         private int m_targetCatAdoption;
-        public int TargetCatAdotption => m_targetCatAdoption;
+        public int TargetCatAdoption => m_targetCatAdoption;
 
 
         private int _catDeathCount;

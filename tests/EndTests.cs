@@ -29,7 +29,7 @@ namespace GARTADOR.Tests
         public void TheEndScreenScoresTheRoundAndPlayAgainStartsAnother()
         {
             StartGameplay();
-            var target = ScoreManager.Instance.TargetCatAdotption;
+            var target = ScoreManager.Instance.TargetCatAdoption;
             var targets = new List<int>();
             GameManager.instance.EventMessageBus.OnTargetSet += targets.Add;
             var screen = PlayToTheEndScreen();
