@@ -66,9 +66,9 @@ namespace GARTADOR.Traps
             // per collider.
             var colliders = Physics.OverlapSphere(transform.position, explosionRadius);
 
-            foreach (var collider1 in colliders)
+            foreach (var hitCollider in colliders)
             {
-                if (collider1.gameObject.TryGetComponent<HealthController>(out var healthController))
+                if (hitCollider.gameObject.TryGetComponent<HealthController>(out var healthController))
                 {
                     healthController.TakeDamage(damage);
                 }
